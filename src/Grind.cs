@@ -18,7 +18,7 @@ public class Grind : MonoBehaviour {
 	public float ignoreAngleMin;
 	
 	public bool biggerThan;
-	Text stuntText;
+	public Text stuntText;
 	
 	void Awake () {
 	

@@ -91,6 +91,7 @@ public class Skater : MonoBehaviour
         playerStartRot = transform.rotation;
 
         skateLoop.volume = 0;
+        skateLoopAudioSound = skateLoop;
     }
 
     public void Update()

@@ -6,7 +6,7 @@ public class Slides : MonoBehaviour {
     bool doingTrick;
 	// Use this for initialization
 	void Awake () {
-
+        rigid = GetComponent<Rigidbody>();
 	}
 
 	void Start () {

@@ -62,9 +62,11 @@ public class UIHelper : MonoBehaviour
 	/// </summary>
 	public IEnumerator ShowInfoToo( string theText )
 	{
+		showingInfoToo = true;
 		MasterAudio.PlaySound( "Points" );
 		infoToo.text = theText;
 		yield return new WaitForSeconds( 2.0f );
 		infoToo.text = string.Empty;
+		showingInfoToo = false;
 	}
 }
