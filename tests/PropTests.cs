@@ -36,9 +36,10 @@ public class PropTests : GameTest
         Assert.Equal(12, host.park.rider.GetComponent<Rigidbody>().velocity.y, 3);
         host.park.rider.GetComponent<Rigidbody>().velocity = Vector3.zero;
         host.Run("leave Jump");
+        host.Wait(1);
         host.Run("touch Jump");
         Assert.Equal(0, host.park.rider.GetComponent<Rigidbody>().velocity.y);
-        host.Wait(3);
+        host.Wait(2);
         host.Run("touch Jump");
         Assert.Equal(12, host.park.rider.GetComponent<Rigidbody>().velocity.y, 3);
 

@@ -60,6 +60,7 @@ public class RiderTests : GameTest
         Host host = Started();
         host.Run("axis Horizontal 1");
         Assert.Equal(6, host.park.rider.GetComponent<Rigidbody>().velocity.magnitude, 3);
+        Assert.Equal(6, host.park.rider.GetComponent<BaseCharacterController>().speed, 3);
         Assert.Equal("SkinTwo", host.park.rider.GetComponent<PlayerStats>().clothesMesh.material.name);
         Assert.Equal("BootTwo", host.park.rider.GetComponent<PlayerStats>().leftBoot.material.name);
     }
