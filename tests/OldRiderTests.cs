@@ -87,6 +87,7 @@ public class OldRiderTests : GameTest
         Frames(0.5f);
         Assert.Equal(12, skater.playerSpeed);
         Assert.InRange(skater.transform.position.z, 4, 6);
+        Assert.Equal(1, skater.GetComponent<Animator>().GetFloat("Vertical"));
         input.verticalInput = 0;
         input.ollieButtonUp = true;
         Frames(1 / 30f);
