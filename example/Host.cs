@@ -107,7 +107,8 @@ public class Host
     }
 
     /// <summary>
-    /// Physics first, as in the engine: the foot stays on the ground while the rider is grounded and
+    /// One frame at the game's frame rate, after the Loader's level if a script loaded it. Physics
+    /// comes first, as in the engine: the foot stays on the ground while the rider is grounded, and
     /// on what it touches.
     /// </summary>
     void Frame()
