@@ -9,7 +9,7 @@ using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// The host's part, done by Unity in the game: runs the level's frames at Application.targetFrameRate
-/// and turns typed commands into button clicks, input and contacts.
+/// and turns typed commands into button clicks and touches, input and contacts.
 /// </summary>
 public class Host
 {
@@ -47,8 +47,8 @@ public class Host
     }
 
     /// <summary>
-    /// One command: click, hold, axis, air, ground, touch, leave or wait. Each but wait is followed by
-    /// a frame.
+    /// One command: click, hold, axis, air, ground, touch, leave or wait. Each but wait, and but a
+    /// refused or unknown line, is followed by a frame.
     /// </summary>
     public void Run(string line)
     {
@@ -56,15 +56,22 @@ public class Host
         float value = 0;
         bool hasValue = words.Length == 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         GameObject other = words.Length == 2 ? GameObject.Find(words[1]) : null;
+        ButtonHandler button = words.Length == 3 ? GameObject.Find(words[1])?.GetComponent<ButtonHandler>() : null;
         switch (words.FirstOrDefault())
         {
             case "click" when words.Length == 2 && typeof(GameManager).GetMethod(words[1], Type.EmptyTypes) != null:
                 typeof(GameManager).GetMethod(words[1], Type.EmptyTypes).Invoke(GameManager.Instance, null);
                 break;
-            case "hold" when hasValue:
-                CrossPlatformInputManager.SetButtonDown(words[1]);
+            case "hold" when hasValue && button != null:
+                // A touch can't reach a hidden button.
+                if (!button.GetComponent<UnityEngine.UI.Button>().enabled || !button.GetComponent<UnityEngine.UI.Image>().enabled)
+                {
+                    Console.WriteLine("hidden: " + words[1]);
+                    return;
+                }
+                button.SetDownState();
                 Wait(value);
-                CrossPlatformInputManager.SetButtonUp(words[1]);
+                button.SetUpState();
                 break;
             case "axis" when hasValue && (words[1] == "Horizontal" || words[1] == "Vertical"):
                 CrossPlatformInputManager.SetAxis(words[1], value);

@@ -2,12 +2,14 @@ using ECM.Components;
 using ECM.Examples;
 using ECM.Helpers;
 using RootMotion.Demos;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// The level, laid out in code as its scene would be: the managers, the HUD, the rider with its parts
-/// and tricks, and what it meets. The inspector values here are the level's data.
+/// and tricks, the trick buttons, and what it meets. The inspector values here are the level's data.
 /// </summary>
 public class Park
 {
@@ -117,6 +119,17 @@ public class Park
         uiHelper.balanceSlider = Make("BalanceSlider", active: false);
         uiHelper.slider = uiHelper.balanceSlider.AddComponent<Slider>();
         rider.AddComponent<SkaterCollide>();
+
+        // The on-screen trick buttons, named after the virtual button each one sets.
+        string[] groundButtons = { "Ollie", "ManualToe", "ManualHeel" }, airButtons = { "Fly", "StaleGrab", "Star", "FrontFlip", "BackFlip" };
+        foreach (string name in groundButtons.Concat(airButtons))
+        {
+            GameObject button = Make(name);
+            button.AddComponent<ButtonHandler>().Name = name;
+            button.AddComponent<Button>();
+            button.AddComponent<Image>();
+            button.AddComponent<ButtonsToggle>().airButton = airButtons.Contains(name);
+        }
 
         foot = Make("FootTrigger");
         foot.AddComponent<BoxCollider>().isTrigger = true;

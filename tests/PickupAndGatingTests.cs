@@ -55,49 +55,42 @@ public class PickupAndGatingTests : GameTest
         Assert.False(hitAble.gameObject.activeSelf);
     }
 
-    static ButtonsToggle TrickButton(string name, bool airButton)
+    static bool Shown(string name)
     {
-        GameObject button = Make(name + "Button");
-        button.AddComponent<ButtonHandler>().Name = name;
-        button.AddComponent<Button>();
-        button.AddComponent<Image>();
-        ButtonsToggle toggle = button.AddComponent<ButtonsToggle>();
-        toggle.airButton = airButton;
-        return toggle;
-    }
-
-    static bool Shown(ButtonsToggle toggle)
-    {
-        return toggle.GetComponent<Button>().enabled && toggle.GetComponent<Image>().enabled;
+        GameObject button = GameObject.Find(name);
+        return button.GetComponent<Button>().enabled && button.GetComponent<Image>().enabled;
     }
 
     [Fact]
-    public void WithoutTheTricksUnlockAirButtonsStayHiddenAndGroundButtonsShowOnTheGround()
+    public void AirButtonsAreHiddenInTheFreeVersionAndShowInTheAirWithTheTricksUnlock()
     {
         Host host = Started();
-        ButtonsToggle fly = TrickButton("Fly", true), manual = TrickButton("ManualHeel", false);
-        CrossPlatformInputManager.SetButtonDown("Fly");
-        host.Wait(0.1f);
-        Assert.False(Shown(fly));
-        Assert.True(Shown(manual));
-        Assert.False(CrossPlatformInputManager.GetButton("Fly"));
         host.Run("air");
-        Assert.False(Shown(fly));
-        Assert.True(Shown(manual));
+        int frame = Time.frameCount;
+        host.Run("hold Fly 1");
+        Assert.Equal(frame, Time.frameCount);
+        Assert.Equal(0, host.park.skater.score);
+
+        PlayerPrefs.SetInt("Tricks", 1);
+        host = Started();
+        host.Run("air");
+        host.Run("hold Fly 1");
+        Assert.Equal(60, host.park.skater.score);
     }
 
     [Fact]
-    public void WithTheTricksUnlockTheAirButtonsTakeOverInTheAir()
+    public void WithTheTricksUnlockTheAirButtonsTakeOverInTheAirAndTheGroundButtonsOnTheGround()
     {
         PlayerPrefs.SetInt("Tricks", 1);
         Host host = Started();
-        ButtonsToggle fly = TrickButton("Fly", true), manual = TrickButton("ManualHeel", false);
+        GameObject.Find("ManualHeel").GetComponent<ButtonHandler>().SetDownState();
         host.Run("air");
-        CrossPlatformInputManager.SetButtonDown("ManualHeel");
-        host.Wait(0.1f);
-        Assert.True(Shown(fly));
-        Assert.False(Shown(manual));
+        Assert.True(Shown("Fly"));
+        Assert.False(Shown("ManualHeel"));
         Assert.False(CrossPlatformInputManager.GetButton("ManualHeel"));
+        host.Run("ground");
+        Assert.False(Shown("Fly"));
+        Assert.True(Shown("ManualHeel"));
     }
 
     static GameObject Gated<T>(bool removeIfNotBought = false) where T : MonoBehaviour, new()

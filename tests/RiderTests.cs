@@ -36,6 +36,7 @@ public class RiderTests : GameTest
     [Fact]
     public void TheJoystickOverridesTheAxesAndAFallClearsTheButtons()
     {
+        PlayerPrefs.SetInt("Tricks", 1);
         Host host = Started();
         SkaterInput input = host.park.rider.GetComponent<SkaterInput>();
         input.joyMove = Make("JoystickMove").AddComponent<ETCJoystick>();
@@ -45,11 +46,13 @@ public class RiderTests : GameTest
         Assert.Equal(-0.5f, input.horizontalInput);
         Assert.Equal(0.25f, input.verticalInput);
 
-        CrossPlatformInputManager.SetButtonDown("StaleGrab");
+        host.Run("air");
+        ButtonHandler staleGrab = GameObject.Find("StaleGrab").GetComponent<ButtonHandler>();
+        staleGrab.SetDownState();
         host.Wait(0.1f);
         Assert.True(input.staleGrab && input.IsButtonPressed());
         host.Run("touch Death");
-        CrossPlatformInputManager.SetButtonUp("StaleGrab");
+        staleGrab.SetUpState();
         Assert.False(input.staleGrab);
     }
 
@@ -106,14 +109,15 @@ public class RiderTests : GameTest
     [Fact]
     public void FlyPointsAreBankedOnReleaseAndLostWhenStillHeldOnLanding()
     {
+        PlayerPrefs.SetInt("Tricks", 1);
         Host host = Started();
         host.Run("air");
         host.Run("hold Fly 0.5");
         Assert.Equal(30, host.park.skater.score);
-        CrossPlatformInputManager.SetButtonDown("Fly");
+        GameObject.Find("Fly").GetComponent<ButtonHandler>().SetDownState();
         host.Wait(0.2f);
         host.Run("ground");
-        CrossPlatformInputManager.SetButtonUp("Fly");
+        Assert.False(CrossPlatformInputManager.GetButton("Fly"));
         Assert.Equal(30, host.park.skater.score);
         Assert.True(host.park.skater.hasFallen);
         Assert.Equal("Points lost", host.park.skater.tricksString);
@@ -153,8 +157,10 @@ public class RiderTests : GameTest
     [Fact]
     public void AFlipScoresOnlyInTheAirAndOncePerSecond()
     {
+        PlayerPrefs.SetInt("Tricks", 1);
         Host host = Started();
-        host.Run("hold BackFlip 0.5");
+        GameObject.Find("BackFlip").GetComponent<ButtonHandler>().SetDownState();
+        host.Wait(0.5f);
         Assert.Equal(0, host.park.skater.score);
         host.Run("air");
         host.Run("hold BackFlip 1.5");
