@@ -47,8 +47,8 @@ public class Host
     }
 
     /// <summary>
-    /// One command: click, hold, axis, air, ground, touch, leave or wait. Each but wait, and but a
-    /// refused or unknown line, is followed by a frame.
+    /// One command: click, hold, axis, air, ground, touch, leave or wait. Wait, a hold on a hidden
+    /// button and an unknown line run no frame of their own; every other command is followed by one.
     /// </summary>
     public void Run(string line)
     {
