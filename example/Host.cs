@@ -85,6 +85,7 @@ public class Host
                 touching.Add(other);
                 break;
             case "leave" when other != null:
+                Contact("OnTriggerExit", other);
                 touching.Remove(other);
                 break;
             case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value):

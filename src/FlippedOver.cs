@@ -19,7 +19,7 @@ public class FlippedOver : MonoBehaviour {
 			// 0.
 			if(transform.eulerAngles.z > 150 && transform.eulerAngles.z < 220)
 			{
-				transform.DOLocalRotate(new Vector3( transform.rotation.x, transform.rotation.y,180), 0.5f, RotateMode.LocalAxisAdd);  
+				transform.DOLocalRotate(new Vector3( 0, 0,180), 0.5f, RotateMode.LocalAxisAdd);  
 			}
 		}
 	}

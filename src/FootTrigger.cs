@@ -41,6 +41,17 @@ public class FootTrigger : MonoBehaviour {
 		
 	}
 	
+	/// <summary>
+	/// Leaving a "Slider", as when jumping off a rail, ends the grind.
+	/// </summary>
+	void OnTriggerExit(Collider other)
+	{
+		if(other.CompareTag("Slider"))
+		{
+			tricks.isGrinding = false;
+		}
+	}
+	
 	
 	
 	

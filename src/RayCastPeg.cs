@@ -17,7 +17,7 @@ public class RayCastPeg : MonoBehaviour
         skater = GameObject.Find("SkaterController").GetComponent<Skater>();
     }
 
-    void Updates()
+    void Update()
     {
         Debug.DrawRay(transform.position, -transform.up / 2, Color.green);
 

@@ -179,7 +179,7 @@ public class Skater : MonoBehaviour
         if (!halfPipeUp && !trickUp)
         {
             float skaterAngle = horizontal * (-10f);
-            Quaternion targeLeanQuat = Quaternion.Euler(skater.localRotation.x, skater.localRotation.y, skaterAngle);
+            Quaternion targeLeanQuat = Quaternion.Euler(skater.localEulerAngles.x, skater.localEulerAngles.y, skaterAngle);
 
             skater.localRotation = Quaternion.Slerp(skater.localRotation, targeLeanQuat, Time.deltaTime * 1f);
 
@@ -501,6 +501,7 @@ public class Skater : MonoBehaviour
 
     void Fall()
     {
+        if (hasFallen) { return; }
         skater.forward = myTrans.forward;
         hasFallen = true;
         skateLoopAudioSound.Stop();
@@ -741,10 +742,10 @@ public class Skater : MonoBehaviour
         hasFallen = false;
         Destroy(skaterCrashDollInstant.gameObject);
         skater.gameObject.SetActive(true);
+        transform.position = playerStartPos;
 
         if (isGrinding)
         {
-            transform.position = playerStartPos;
             BalanceMode();
             skaterAnimation.SetAnimByString("Grind", false);
             grindEffect.SetActive(false);

@@ -175,7 +175,7 @@ public class Skaterold : MonoBehaviour
 		{
 			//ROTATION LEFT / RIGHT on the pipe that the skater is on 
 			float zRot               = xMovement * -1.0f *  10f;
-			Quaternion targetRotation   = Quaternion.Euler (skater.localRotation.x, skater.localRotation.y, zRot );
+			Quaternion targetRotation   = Quaternion.Euler (skater.localEulerAngles.x, skater.localEulerAngles.y, zRot );
 			// Full right input targets -10 degrees of lean. A factor of deltaTime * 1 makes the
 			// lean catch up slowly.
 			skater.localRotation        = Quaternion.Slerp( skater.localRotation, targetRotation, Time.deltaTime * 1f );
@@ -535,11 +535,12 @@ public class Skaterold : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hides the rider, spawns the ragdoll at its pose, and schedules the reset. ResetAfterFall
-	/// destroys the ragdoll stored here.
+	/// Hides the rider, spawns the ragdoll at its pose, and schedules the reset, once until the reset.
+	/// ResetAfterFall destroys the ragdoll stored here.
 	/// </summary>
 	void Fall()
 	{
+		if( hasFallen ) return;
 		//player crash sounds
 		skater.forward = myTrans.forward;
 		hasFallen = true;
@@ -772,19 +773,19 @@ public class Skaterold : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Expects Fall to have run first, because it destroys the ragdoll Fall created. Position is
-	/// restored only if the rider was grinding.
+	/// Expects Fall to have run first, because it destroys the ragdoll Fall created. The rider goes
+	/// back to where it started.
 	/// </summary>
 	public void ResetAfterFall()
 	{
 		hasFallen = false;
 		Destroy( skaterCrashDollInstant.gameObject );
         skater.gameObject.SetActive( true );
+		transform.position = playerStartPos;
 
 		//if you're grinding while you die we need to reset our state
 		if( isGrinding )
 		{
-			transform.position = playerStartPos;
 			BalanceMode ();
 			skaterAnimation.SetAnimByString( "Grind", false );
 			grindEffect.SetActive( false );

@@ -38,7 +38,7 @@ public class SkiUIControllerHorizontal : MonoBehaviour
         }
 
     }
-    void Updates()
+    void Update()
     {
         slider.value = Mathf.Lerp(slider.value, newSliderValue, Time.deltaTime * bounceAmount);
 

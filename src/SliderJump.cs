@@ -18,6 +18,7 @@ public class SliderJump : MonoBehaviour {
     // Use this for initialization
     void Start () {
         skater = GameObject.Find("SkaterController").GetComponent<Skater>();
+        r = skater.GetComponent<Rigidbody>();
     }
 
     /// <summary>
@@ -36,7 +37,7 @@ public class SliderJump : MonoBehaviour {
         skater.score += 3;
     }
 
-    void OnTriggerEnters(Collider other)
+    void OnTriggerEnter(Collider other)
     {
         Vector3 dir = other.transform.position - transform.position;
         // Angle is 0..180; biggerThan picks which side of ignoreAngleMin starts a slide.

@@ -34,6 +34,6 @@ public class SpinWheels : MonoBehaviour {
 	void Update ()
     {
         // 40 degrees a second per unit of speed: speed 5 gives 200 degrees a second.
-        myTansform.Rotate(Vector3.right * Time.deltaTime * 40f* carScript.playerSpeed);
+        myTansform.Rotate(Vector3.right * Time.deltaTime * 40f* carScript.playerSpeed * spinDir);
 	}
 }

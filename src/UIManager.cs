@@ -46,7 +46,8 @@ public class UIManager : MonoBehaviour
     {
         infoLabel.text = text;
 
-        // Each call starts its own 3-second clear timer.
+        // Each call restarts the 3-second clear timer.
+        StopCoroutine("HideInfo");
         StartCoroutine("HideInfo");
     }
 

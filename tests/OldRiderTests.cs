@@ -108,8 +108,8 @@ public class OldRiderTests : GameTest
         Skaterold skater = OldRider();
         SkaterInput input = skater.GetComponent<SkaterInput>();
         CharacterController controller = skater.GetComponent<CharacterController>();
-        // Half a turn, then a quarter: 16 frames, as the first air frame leans the board 6 degrees back.
-        foreach (float seconds in new[] { 1f, 16 / 30f })
+        // Half a turn, then a quarter.
+        foreach (float seconds in new[] { 1f, 15 / 30f })
         {
             controller.isGrounded = false;
             Frames(1 / 30f);
@@ -147,10 +147,11 @@ public class OldRiderTests : GameTest
     }
 
     [Fact]
-    public void TheOldRiderCrashesOnDeathAndResetsBehindABlackFade()
+    public void TheOldRiderCrashesOnDeathAndResetsToTheStartBehindABlackFade()
     {
         Skaterold skater = OldRider();
         Image fade = skater.GetComponent<FadeInOut>().fadeImage;
+        skater.transform.position = new Vector3(0, -5, 0);
         Hit(skater, "Death");
         Assert.True(skater.hasFallen);
         Assert.False(skater.skater.gameObject.activeSelf);
@@ -162,6 +163,7 @@ public class OldRiderTests : GameTest
         Frames(0.5f);
         Assert.False(skater.hasFallen);
         Assert.True(skater.skater.gameObject.activeSelf);
+        Assert.Equal(Vector3.zero, skater.transform.position);
         Assert.False(ragdoll);
         Assert.Equal(1, fade.color.a);
         Frames(1.6f);
@@ -188,7 +190,7 @@ public class OldRiderTests : GameTest
     }
 
     [Fact]
-    public void TheMobileRidersLoopSoundsWhileRollingAndDeathStopsItAndDropsTheRider()
+    public void TheMobileRidersLoopSoundsWhileRollingAndDeathStopsItAndPutsTheRiderBackAtTheStart()
     {
         Skater skater = MobileRider();
         Frames(1 / 30f);
@@ -198,11 +200,13 @@ public class OldRiderTests : GameTest
         Assert.Equal(0.3f, skater.skateLoop.volume);
 
         skater.skateLoop.Play();
+        skater.transform.position = new Vector3(0, -5, 0);
         Hit(skater, "Death");
         Assert.True(skater.hasFallen);
         Assert.False(skater.skateLoop.isPlaying || skater.skater.gameObject.activeSelf);
         Frames(2.5f);
         Assert.False(skater.hasFallen);
+        Assert.Equal(Vector3.zero, skater.transform.position);
     }
 
     [Fact]
@@ -230,7 +234,7 @@ public class OldRiderTests : GameTest
     }
 
     [Fact]
-    public void TheBalanceSliderRecentresEachTimeItShows()
+    public void TheBalanceSliderRecentresEachTimeItShowsAndFollowsTheTilt()
     {
         Skater skater = MobileRider();
         Slider slider = skater.GetComponent<UIHelper>().slider;
@@ -239,10 +243,14 @@ public class OldRiderTests : GameTest
         slider.value = 0.9f;
         skater.BalanceMode();
         Frames(1 / 30f);
-        Assert.Equal(0, slider.value);
+        // Recentred, then a frame's easing toward the target of +0.5 or -0.5.
+        Assert.Equal(0.5f / 30, Mathf.Abs(slider.value), 4);
         slider.value = 0.4f;
         skater.BalanceMode();
         skater.BalanceMode();
         Assert.Equal(0, slider.value);
+        Input.acceleration = new Vector3(1, 0, 0);
+        Frames(1);
+        Assert.InRange(slider.value, 0.7f, 1.5f);
     }
 }

@@ -63,9 +63,13 @@ public class PropTests : GameTest
         wheel.carScript = Make("Car").AddComponent<Skater>();
         wheel.carScript.enabled = false;
         wheel.carScript.playerSpeed = 5;
+        SpinWheels back = Make("BackWheel").AddComponent<SpinWheels>();
+        back.spinDirection = SpinWheels.SpinDirection.backwards;
+        back.carScript = wheel.carScript;
         Frames(1 / 30f);
         Assert.Equal(10, pushed.velocity.z, 3);
         Assert.Equal(200 / 30f, wheel.transform.eulerAngles.x, 2);
+        Assert.Equal(360 - 200 / 30f, back.transform.eulerAngles.x, 2);
 
         Frames(2.9f);
         Assert.Equal(-1, flipped.transform.up.y, 3);
@@ -98,7 +102,12 @@ public class PropTests : GameTest
     public void RailsAndSlopesScoreHoldAndPush()
     {
         Skater skater = OldRiderTests.MobileRider();
+        skater.gameObject.AddComponent<BoxCollider>();
         SliderJump slider = Make("SliderJump").AddComponent<SliderJump>();
+        slider.transform.position = new Vector3(0, 0, -1);
+        slider.toPoint = Make("SlideEnd").transform;
+        slider.toPoint.position = new Vector3(0, 0, 9);
+        slider.ignoreAngleMin = 90;
         Grind grind = Make("GrindTrigger").AddComponent<Grind>();
         grind.stuntText = Make("Stunt").AddComponent<Text>();
         Rigidbody board = Make("F1").AddComponent<Rigidbody>();
@@ -120,6 +129,33 @@ public class PropTests : GameTest
 
         slides.gameObject.SendMessage("OnCollisionEnter", new Collision(Make("Boost", "SpeedUp").AddComponent<BoxCollider>()));
         Assert.Equal(4, slides.GetComponent<Rigidbody>().velocity.z, 3);
+
+        // The rider ahead of the slide is carried halfway or to its end, then let go.
+        Rigidbody body = skater.GetComponent<Rigidbody>();
+        slider.gameObject.SendMessage("OnTriggerEnter", skater.GetComponent<BoxCollider>());
+        Assert.True(body.isKinematic);
+        Frames(1.4f);
+        Assert.Contains(body.transform.position.z, new[] { 4f, 9f });
+        Assert.False(body.isKinematic);
+
+        // A peg over a rail grinds for three a frame at speed, and the grind ends off the rail.
+        RayCastPeg peg = Make("Peg").AddComponent<RayCastPeg>();
+        peg.transform.position = new Vector3(20, 0.2f, 0);
+        peg.camPos = skater.camPos;
+        peg.grindEffect = skater.grindEffect;
+        GameObject rail = Make("Rail", "Slider");
+        rail.transform.position = new Vector3(20, -0.5f, 0);
+        rail.AddComponent<BoxCollider>();
+        skater.playerSpeed = 5;
+        int score = skater.score;
+        Frames(1 / 30f);
+        Assert.Equal(score + 3, skater.score);
+        Assert.Equal("Royal!", skater.tricksString);
+        Assert.True(peg.grindEffect.activeSelf);
+        rail.tag = "Untagged";
+        Frames(1 / 30f);
+        Assert.False(peg.grindEffect.activeSelf);
+        Assert.Equal(CameraPositions.CamPositions.home, skater.camPos.camPositions);
     }
 
     [Fact]

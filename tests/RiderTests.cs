@@ -137,7 +137,7 @@ public class RiderTests : GameTest
     }
 
     [Fact]
-    public void TheFootOnARailGrindsForThreeAFrameAndTooSlowFalls()
+    public void TheFootOnARailGrindsForThreeAFrameJumpingOffEndsItAndTooSlowFalls()
     {
         Host host = Started();
         host.Run("axis Vertical 1");
@@ -148,6 +148,15 @@ public class RiderTests : GameTest
         host.Run("leave Rail");
         Assert.False(host.park.skater.grindEffect.activeSelf);
         Assert.Equal(2, host.park.rider.GetComponent<BaseCharacterController>().baseJumpHeight);
+
+        host.Run("touch Rail");
+        host.Run("air");
+        host.Run("leave Rail");
+        int score = host.park.skater.score;
+        host.Wait(0.5f);
+        Assert.Equal(score, host.park.skater.score);
+        Assert.False(host.park.skater.grindEffect.activeSelf);
+        host.Run("ground");
 
         host.Run("axis Vertical 0");
         host.Run("touch Rail");

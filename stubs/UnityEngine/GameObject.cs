@@ -206,6 +206,11 @@ namespace UnityEngine
             PlayerLoop.Send(this, methodName, value);
         }
 
+        public void StopCoroutine(string methodName)
+        {
+            PlayerLoop.StopCoroutine(this, methodName);
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);

@@ -14,6 +14,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
+            public string name;
             public int resumeFrame;
             public double resumeTime;
         }
@@ -69,9 +70,9 @@ namespace UnityEngine
             return behaviours.ToList().Where(b => b && b.gameObject.activeSelf && condition(b));
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body, string name = null)
         {
-            Routine routine = new Routine { owner = owner, body = body };
+            Routine routine = new Routine { owner = owner, body = body, name = name };
             if (Step(routine))
             {
                 routines.Add(routine);
@@ -94,6 +95,14 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>
+        /// Ends the owner's coroutines started by this method name.
+        /// </summary>
+        internal static void StopCoroutine(MonoBehaviour owner, string name)
+        {
+            routines.RemoveAll(routine => routine.owner == owner && routine.name == name);
+        }
+
         internal static void StopCoroutines(GameObject gameObject)
         {
             routines.RemoveAll(routine => routine.owner.gameObject == gameObject);
@@ -113,7 +122,7 @@ namespace UnityEngine
             object[] arguments = method.GetParameters().Length == 0 ? null : new[] { value };
             if (method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, arguments, null) is IEnumerator routine)
             {
-                StartCoroutine(behaviour, routine);
+                StartCoroutine(behaviour, routine, methodName);
             }
         }
 
