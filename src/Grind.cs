@@ -33,8 +33,6 @@ public class Grind : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other)
 	{
-		float angle  = Vector3.Angle(other.transform.position - transform.position, transform.forward);
-		
 		
 		// The sliding flag blocks another grind until 5 seconds after the push.
 		if(other.name == "NoseTrigger" && sliding == false){

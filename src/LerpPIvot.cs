@@ -19,8 +19,6 @@ public class LerpPIvot : MonoBehaviour
     void Update ()
     {
     
-		Vector3 tempPos = transform.localPosition;
-		
 		float lerpValue = 0;
 		
 		// Velocity within plus or minus 1 counts as still and pulls back to 0 six times faster.

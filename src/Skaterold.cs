@@ -549,7 +549,7 @@ public class Skaterold : MonoBehaviour
 		trickAudio.PlayOneShot(  fallSound );
 
 		skater.gameObject.SetActive( false );
-		skaterCrashDollInstant = (Transform)Instantiate( skaterCrashRag, skater.position, skater.rotation );
+		skaterCrashDollInstant = Instantiate( skaterCrashRag, skater.position, skater.rotation );
 
 		StartCoroutine( iResetAfterFall() );
 	}
