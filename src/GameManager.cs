@@ -159,8 +159,7 @@ public class GameManager : MonoBehaviour
 						
 				}
 		
-				float thisScore = Player.GetComponent<NewSkater> ().score;
-				UIManager.Instance.ShowGameOver (thisScore);
+				UIManager.Instance.ShowGameOver (Player.GetComponent<NewSkater> ().score);
 				hasGameStarted = false;
 		
 				Time.timeScale = 0.000001f;

@@ -272,12 +272,10 @@ public class NewSkater : MonoBehaviour
 
     void Fly()
     {
-        int value = fly.points;
-        
         // Points add up every frame the fly input is held in the air and are banked on release.
         if (input.fly && !move.isGrounded)
         {
-            scoreThisTrick += value;
+            scoreThisTrick += fly.points;
             MasterAudio.PlaySound("Points");
             tricksString = fly.trickText + " " + scoreThisTrick + " points!";
             if (!fly.doingTrick)
@@ -313,12 +311,10 @@ public class NewSkater : MonoBehaviour
 	void ManualHeel()
 	{
 		
-		int value = manualHeel.points;
-		
 		// The manual scores each grounded frame and takes away steering until it is released.
 		if (input.manualHeel && move.isGrounded)
 		{
-            scoreThisTrick += value;
+            scoreThisTrick += manualHeel.points;
             MasterAudio.PlaySound("Points");
             tricksString = manualHeel.trickText + " " + scoreThisTrick + " points!";
 			if(!manualHeel.doingTrick)
@@ -396,8 +392,7 @@ public class NewSkater : MonoBehaviour
          
             StartCoroutine(iResetTrick());
             tricksString += " -- " + backFlip.trickText + " + " + backFlip.points;
-            int value = backFlip.points;
-            score += value;
+            score += backFlip.points;
             
         }
         else
@@ -417,8 +412,7 @@ public class NewSkater : MonoBehaviour
             
             StartCoroutine(iResetTrick());
 
-            int value = frontFlip.points;
-            score += value;
+            score += frontFlip.points;
         }
         else
         {

@@ -574,12 +574,11 @@ public class Skater : MonoBehaviour
     }
     void ManualToe()
     {
-        var points = manualToe.points;
         if (input.manualToe && skaterController.isGrounded)
         {
             // Manuals bleed 30% of the normal brake rate, proportional to current speed.
             playerSpeed -= decelerationAmount * .3f * Time.deltaTime * playerSpeed;
-            scoreThisTrick += points;
+            scoreThisTrick += manualToe.points;
             MasterAudio.PlaySound("Points");
             tricksString = manualToe.trickText + " " + scoreThisTrick + " points!";
             if (!manualToe.doingTrick)
@@ -617,11 +616,10 @@ public class Skater : MonoBehaviour
 
     void ManualHeel()
     {
-        var points = manualHeel.points;
         if (input.manualHeel && skaterController.isGrounded)
         {
             playerSpeed -= decelerationAmount * .3f * Time.deltaTime * playerSpeed;
-            scoreThisTrick += points;
+            scoreThisTrick += manualHeel.points;
             MasterAudio.PlaySound("Points");
             tricksString = manualHeel.trickText + " " + scoreThisTrick + " points!";
             if (!manualHeel.doingTrick)
@@ -711,8 +709,7 @@ public class Skater : MonoBehaviour
             skaterAnimation.SetAnimByString("FrontFlip", true);
             tricksString += " -- " + frontFlip.trickText + " + " + frontFlip.points;
             StartCoroutine(iResetTrick());
-            var points = frontFlip.points;
-                        score += points;
+            score += frontFlip.points;
 
         }
     }
@@ -725,8 +722,7 @@ public class Skater : MonoBehaviour
             skaterAnimation.SetAnimByString("BackFlip", true);
             StartCoroutine(iResetTrick());
             tricksString += " -- " + backFlip.trickText + " + " + backFlip.points;
-            var points = backFlip.points;
-                        score += points;
+            score += backFlip.points;
 
         }
     }

@@ -616,14 +616,12 @@ public class Skaterold : MonoBehaviour
 	//Manual Toe -- just lose speed and score for manualling - you basically will be doing fakie afterwards which is easier
 	void ManualToe()
 	{
-		int scoreToAdd = manualToe.points;
-
 		if( input.manualToe && skaterController.isGrounded )
 		{
 			// Multiplies speed by (1 - 0.03 * deltaTime) at the default deceleration, about 3% per
 			// second.
 			playerSpeed = playerSpeed - ( decelerationAmount * 0.3f ) * Time.deltaTime * playerSpeed;
-			scoreThisTrick += scoreToAdd;
+			scoreThisTrick += manualToe.points;
 			MasterAudio.PlaySound( "Points" );
 			tricksString = manualToe.trickText + " " + scoreThisTrick + " points!";
 			if( !manualToe.doingTrick )
@@ -657,13 +655,11 @@ public class Skaterold : MonoBehaviour
 	//Manual Heel -- same as the toe manual
 	void ManualHeel()
 	{
-		int scoreToAdd = manualHeel.points;
-
 		if( input.manualHeel && skaterController.isGrounded )
 		{
 			// Same decay as the toe manual: about 3% per second at the default deceleration.
 			playerSpeed = playerSpeed - ( decelerationAmount * 0.3f ) * Time.deltaTime * playerSpeed;
-			scoreThisTrick += scoreToAdd;
+			scoreThisTrick += manualHeel.points;
 			MasterAudio.PlaySound( "Points" );
 			tricksString = manualHeel.trickText + " " + scoreThisTrick + " points!";
 			if( !manualHeel.doingTrick )
@@ -746,8 +742,7 @@ public class Skaterold : MonoBehaviour
 			StartCoroutine (iResetTrick ());
 
 
-			int amount = frontFlip.points;
-			score = score + amount;
+			score = score + frontFlip.points;
 		}
 	}
 
@@ -761,8 +756,7 @@ public class Skaterold : MonoBehaviour
 			StartCoroutine (iResetTrick ());
 			tricksString += " -- " + backFlip.trickText + " + " + backFlip.points;
 
-			int amount = backFlip.points;
-			score = score + amount;
+			score = score + backFlip.points;
 		}
 	}
 

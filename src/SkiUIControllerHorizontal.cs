@@ -42,9 +42,8 @@ public class SkiUIControllerHorizontal : MonoBehaviour
     {
         slider.value = Mathf.Lerp(slider.value, newSliderValue, Time.deltaTime * bounceAmount);
 
-        float move = Input.acceleration.x;
         // A tilt x of 1 moves the target by 3 per second.
-        newSliderValue += move * 3 * Time.deltaTime;
+        newSliderValue += Input.acceleration.x * 3 * Time.deltaTime;
     }
     void OnEnable()
     {
