@@ -27,12 +27,12 @@ public class HerdSpawn : MonoBehaviour {
 		
 		for(int i = 0; i < randomMax; i++)
 		{
-			int randomTree = Random.Range(0,SpawnPointsReduced.Count);
-			GameObject spawn = SpawnPointsReduced[randomTree];
+			int randomIndex = Random.Range(0,SpawnPointsReduced.Count);
+			GameObject spawn = SpawnPointsReduced[randomIndex];
 			Instantiate(herds[Random.Range(0,herds.Count)],spawn.transform.position, spawn.transform.rotation);
 			
 			// Removing the used point keeps two herds from sharing one.
-			SpawnPointsReduced.RemoveAt(randomTree);
+			SpawnPointsReduced.RemoveAt(randomIndex);
 			
 		}
 	}

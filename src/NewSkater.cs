@@ -430,7 +430,7 @@ public class NewSkater : MonoBehaviour
 
 
         // Respawns at whichever "SP" point is closest to where the rider fell.
-        transform.position = GetClosetRespawnPoint().position;
+        transform.position = GetClosestRespawnPoint().position;
         rigid.isKinematic = false;
         canControl = true;
     }
@@ -457,18 +457,18 @@ public class NewSkater : MonoBehaviour
     /// <summary>
     /// Needs at least one "SP" tagged object or indexing fails.
     /// </summary>
-    public Transform GetClosetRespawnPoint()
+    public Transform GetClosestRespawnPoint()
     {
-        Transform closetPoint = reSpawnPoints[0].transform;
+        Transform closestPoint = reSpawnPoints[0].transform;
         foreach(GameObject sp in reSpawnPoints)
         {
-            if(Vector3.Distance(transform.position, sp.transform.position) < Vector3.Distance(transform.position, closetPoint.position))
+            if(Vector3.Distance(transform.position, sp.transform.position) < Vector3.Distance(transform.position, closestPoint.position))
             {
-                closetPoint = sp.transform;
+                closestPoint = sp.transform;
             }
         }
 
-        return closetPoint;
+        return closestPoint;
     }
 
     public void Fall()

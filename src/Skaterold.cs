@@ -310,12 +310,12 @@ public class Skaterold : MonoBehaviour
 				{
 					// Rounds to the nearest half turn: 300 degrees gives round(1.67) = 2, so it is
 					// shown as 360 and earns double points.
-					float amountOfFoldsSafe = Mathf.Round ( pipeRotation / 180.0f );
-					int amountPointsTotal = (int) (oneEightyTrick.points * amountOfFoldsSafe);
+					float timesSpun = Mathf.Round ( pipeRotation / 180.0f );
+					int amountPointsTotal = (int) (oneEightyTrick.points * timesSpun);
 
 					score +=  amountPointsTotal;
 					MasterAudio.PlaySound( "Points" );
-					tricksString +=  " -- " + oneEightyTrick.trickText + " " + ( 180.0f * amountOfFoldsSafe ) + 
+					tricksString +=  " -- " + oneEightyTrick.trickText + " " + ( 180.0f * timesSpun ) + 
 						" --  " +  amountPointsTotal + " points!!!" ;
 				}
 				StartCoroutine (ResetTrickString ());
@@ -396,12 +396,12 @@ public class Skaterold : MonoBehaviour
 			}
 			else if ( pipeRotation > oneEightyTrick.rotation.z * oneEightyTrick.dotAngle )
 			{
-				float amountOfFoldsSafe = Mathf.Round ( pipeRotation / 180.0f );
-				int amountPointsTotal = (int) (oneEightyTrick.points * amountOfFoldsSafe);
+				float timesSpun = Mathf.Round ( pipeRotation / 180.0f );
+				int amountPointsTotal = (int) (oneEightyTrick.points * timesSpun);
 
 				score +=  amountPointsTotal;
 				MasterAudio.PlaySound( "Points" );
-				tricksString +=  " -- " + oneEightyTrick.trickText + " " + ( 180.0f * amountOfFoldsSafe ) + 
+				tricksString +=  " -- " + oneEightyTrick.trickText + " " + ( 180.0f * timesSpun ) + 
 					" --  " +  amountPointsTotal + " points!!!" ;
 			}
 
